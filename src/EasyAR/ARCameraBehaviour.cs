@@ -1,0 +1,9 @@
+namespace EasyAR
+{
+    /// <summary>
+    /// ARCamera。
+    /// </summary>
+    public class ARCameraBehaviour : ARCameraBaseBehaviour
+    {
+    }
+}

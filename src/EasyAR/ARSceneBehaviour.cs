@@ -1,0 +1,9 @@
+namespace EasyAR
+{
+    /// <summary>
+    /// ARScene。
+    /// </summary>
+    public class ARSceneBehaviour : ARSceneBaseBehaviour
+    {
+    }
+}

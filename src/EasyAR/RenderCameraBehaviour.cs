@@ -1,0 +1,9 @@
+namespace EasyAR
+{
+    /// <summary>
+    /// 渲染相机。
+    /// </summary>
+    public class RenderCameraBehaviour : RenderCameraBaseBehaviour
+    {
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+
+public class QRCodeFeedback : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+ 
+    void Update()
+    {
+        
+    }
+
+}
