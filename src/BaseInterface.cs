@@ -84,7 +84,7 @@ public class BaseInterface : MonoBehaviour
         });
     }
     
-    public void EnableButtons(bool exitButton, bool backButton, bool optionsButton)
+    public void EnableButtons(bool exitButton, bool backButton = false, bool optionsButton = false)
     {
         ButtonExit.gameObject.SetActive(exitButton);
         ButtonBack.gameObject.SetActive(backButton);
@@ -95,7 +95,7 @@ public class BaseInterface : MonoBehaviour
     /// Only buttons flagged true are activated and animated in. A false flag leaves that button as
     /// it was, unlike EnableButtons, which also hides it.
     /// </summary>
-    public void EnableButtonsWithAnimation(bool exitButton, bool backButton, bool optionsButton)
+    public void EnableButtonsWithAnimation(bool exitButton = false, bool backButton = false, bool optionsButton = true)
     {
         if (exitButton)
             PlayExitButtonAnimation();

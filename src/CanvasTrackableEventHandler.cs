@@ -53,9 +53,27 @@ public class CanvasTrackableEventHandler : MonoBehaviour
 
     public void EnableComponents()
     {
+        SetComponentsEnabled(true);
     }
 
     public void DisableComponents()
     {
+        SetComponentsEnabled(false);
+    }
+
+    void SetComponentsEnabled(bool value)
+    {
+        foreach (Renderer component in GetComponentsInChildren<Renderer>(true))
+        {
+            component.enabled = value;
+        }
+        foreach (Collider component in GetComponentsInChildren<Collider>(true))
+        {
+            component.enabled = value;
+        }
+        foreach (Canvas component in GetComponentsInChildren<Canvas>(true))
+        {
+            component.enabled = value;
+        }
     }
 }

@@ -63,7 +63,7 @@ public class Game07 : MonoBehaviour {
             BaseInterface.Instance.SceneFadeOut();
 
             // Enable/disable buttons back, info and home
-            BaseInterface.Instance.EnableButtons(false);
+            BaseInterface.Instance.EnableButtons(false, true, true);
 
             // Set the back button to load the scene Gallery Games
             BaseInterface.Instance.SetButtonBackClick(() => { SceneController.Instance.LoadScene( "GamesGallery" ); });

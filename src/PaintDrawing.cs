@@ -1,7 +1,6 @@
 using System;
 using EasyAR;
 using System.Collections.Generic;
-using DigitalRuby.Tween;
 using UnityEngine;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;

@@ -93,7 +93,7 @@ public class RegisterController : MonoBehaviour
             LocalSaveController.SaveProfileValue(savedRegister, "Email", EmailField.Text);
             LocalSaveController.SaveProfileValue(savedRegister, "Photo", Portrait.CurrentIndex);
             // Stored as 0 for male, 1 for anything else.
-            LocalSaveController.SaveProfileValue(savedRegister, "Gender", Portrait.CurrentGender == Coins.Classes.Genders.Male ? 0 : 1);
+            LocalSaveController.SaveProfileValue(savedRegister, "Gender", Portrait.CurrentGender == Enumerators.Gender.Male ? 0 : 1);
 
             LocalSaveController.SaveValue("RegisterCompleted", "true");
             LocalSaveController.SaveValue("NumberOfRegisters", savedRegister + 1);
@@ -102,7 +102,7 @@ public class RegisterController : MonoBehaviour
             // Parts are joined as typed with no padding. Day 5, month 3, year 2010 gives
             // "5/3/2010".
             Database.DataNascimento = BirthDayField.Text + "/" + BirthMonthField.Text + "/" + BirthYearField.Text;
-            Database.Genero = Portrait.CurrentGender == Coins.Classes.Genders.Male ? "Masculino" : "Feminino";
+            Database.Genero = Portrait.CurrentGender == Enumerators.Gender.Male ? "Masculino" : "Feminino";
             Database.Telefone = TelephoneIdField.Text + " " + TelephoneField.Text;
             Database.Escola = SchoolField.Text;
             Database.Email = EmailField.Text;
