@@ -69,6 +69,7 @@ namespace GamesPlayer
 
             var fps = Obj("FPSDisplay").AddComponent<FPSDisplay>();
             fps.EnableFpsOnBuild = true;
+            Object.DontDestroyOnLoad(fps.gameObject);
         }
 
         static SFX Sfx(string name, GameObject parent)
