@@ -25,7 +25,7 @@ namespace GamesPlayer
         public static void Reset()
         {
             EngineLoop.Reset();
-            Scenes.Register();
+            Scenes.RegisterAll();
         }
 
         /// <summary>Builds the objects that live across scenes, then opens the scene, as Play in the editor.</summary>
@@ -187,7 +187,7 @@ namespace GamesPlayer
                 switch (c)
                 {
                     case Text t: parts.Add("text \"" + t.text + "\""); break;
-                    case Image i when i.sprite != null: parts.Add("sprite " + i.sprite.name); break;
+                    case Image i when i.sprite != null && i.enabled: parts.Add("sprite " + i.sprite.name); break;
                     case InputField f: parts.Add("field \"" + f.text + "\""); break;
                     case Toggle t: parts.Add(t.isOn ? "on" : "off"); break;
                     case Slider s: parts.Add("value " + s.value.ToString(CultureInfo.InvariantCulture)); break;
@@ -198,6 +198,8 @@ namespace GamesPlayer
             var sel = o.GetComponent<Selectable>();
             if (sel != null && !sel.interactable)
                 parts.Add("not interactable");
+            if (o.transform.localScale.x == 0 || o.transform.localScale.y == 0)
+                parts.Add("scale 0");
             return parts.Count == 0 ? "" : " [" + string.Join("; ", parts) + "]";
         }
 

@@ -40,11 +40,11 @@ public class Game07Piece : MonoBehaviour
 		Drag.onDragEnd.AddListener((d)=>{
 			_pieceIsMoving = false;
 
+			Game07.Instance.NumberOfMoves++;
+
 			// When dropped, the piece snaps to the slot it holds now. That slot may have been
 			// changed by swaps during the drag.
 			SetPiecePosition(SlotPosition, SlotIndex);
-
-			Game07.Instance.NumberOfMoves++;
 		});
 
 		InitialPosition = transform.position;

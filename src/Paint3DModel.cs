@@ -73,7 +73,7 @@ public class Paint3DModel : MonoBehaviour
 
     public void SetTexture(Texture tex, int layer)
     {
-        var renderers = GetComponentsInChildren<Renderer>();
+        var renderers = GetComponentsInChildren<Renderer>(true);
         for (int i = 0; i < renderers.Length; i++)
         {
             // This sets sharedMaterials, so every object using the same material gets the texture

@@ -10,7 +10,7 @@ namespace GamesPlayer
     public static partial class Scenes
     {
         /// <summary>Registers each scene that has a builder method of its name in a Scenes part.</summary>
-        public static void Register()
+        public static void RegisterAll()
         {
             foreach (var name in Player.SceneNames)
             {

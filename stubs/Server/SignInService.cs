@@ -3,6 +3,7 @@
 using System.Collections.Concurrent;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.WebUtilities;
 
 namespace GamesServer
 {
@@ -21,13 +22,21 @@ namespace GamesServer
         public const string RegisterValid = "Register valid!";
         public const string RegisterNoVoucher = "Register invalid: Voucher missing.";
 
+        /// <summary>The posted form, read as a plain url-encoded body: an encrypted Senha may hold a NUL
+        /// character, which ReadFormAsync refuses.</summary>
+        static async System.Threading.Tasks.Task<FormCollection> ReadForm(HttpRequest request)
+        {
+            string body = await new System.IO.StreamReader(request.Body).ReadToEndAsync();
+            return new FormCollection(QueryHelpers.ParseQuery(body));
+        }
+
         public static void Map(WebApplication app, Accounts accounts)
         {
             // The game posts Senha already passed through Security.Encrypt, both here and at login,
             // so it is kept as posted and compared as posted.
             app.MapPost("/games/register.php", async (HttpRequest request) =>
             {
-                var form = await request.ReadFormAsync();
+                var form = await ReadForm(request);
                 string voucher = form["Voucher"].ToString();
                 if (string.IsNullOrEmpty(voucher))
                     return RegisterNoVoucher;
@@ -50,7 +59,7 @@ namespace GamesServer
 
             app.MapPost("/games/login.php", async (HttpRequest request) =>
             {
-                var form = await request.ReadFormAsync();
+                var form = await ReadForm(request);
                 Account account;
                 if (!accounts.ByEmail.TryGetValue(form["Email"].ToString(), out account))
                     return "Email invalid.";

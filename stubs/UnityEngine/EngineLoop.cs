@@ -407,11 +407,9 @@ namespace UnityEngine
                 }
                 if (y is WaitForSeconds w)
                     w.until = Time.time + w.seconds;
+                // As in Unity, a yielded WWW resumes the coroutine on a later frame, never the same one.
                 if (y is WWW www)
-                {
                     www.Wait();
-                    continue;
-                }
                 c.Waiting = y;
                 return;
             }
