@@ -44,9 +44,13 @@ namespace GamesPlayer
 
         public static void Wait(float seconds) { Frame(Math.Max(1, (int)Math.Ceiling(seconds * 30 - 1e-3))); }
 
-        /// <summary>A GameObject by name, or by path A/B where names repeat; active objects first.</summary>
+        /// <summary>A GameObject by name, or by path A/B where names repeat; active objects first.
+        /// NAME#N is the N-th (from 1) active object of that name, in the order show lists them.</summary>
         public static GameObject Find(string name)
         {
+            int hash = name.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out int n))
+                return EngineLoop.AllObjects().Where(o => o.activeInHierarchy && Matches(o, name.Substring(0, hash))).ElementAtOrDefault(n - 1);
             var all = EngineLoop.AllObjects().Where(o => Matches(o, name)).ToList();
             return all.FirstOrDefault(o => o.activeInHierarchy) ?? all.FirstOrDefault();
         }
@@ -193,6 +197,7 @@ namespace GamesPlayer
                     case Slider s: parts.Add("value " + s.value.ToString(CultureInfo.InvariantCulture)); break;
                     case PotaTween p when p.IsPlaying: parts.Add("tweening"); break;
                     case AudioSource a when a.isPlaying && a.clip != null: parts.Add("playing " + a.clip.name); break;
+                    case LineRenderer l when l.positionCount > 0: parts.Add("line to " + (l.transform.position + l.GetPosition(l.positionCount - 1))); break;
                     case Animator a when a.Parameters.Count > 0 || a.State != "": parts.Add("animator " + a.State + " " + string.Join(",", a.Parameters.Select(p => p.Key + "=" + p.Value))); break;
                 }
             var sel = o.GetComponent<Selectable>();
