@@ -125,7 +125,7 @@ namespace GamesTests
             Assert.Equal(ThreeStars, PopupMessage);
 
             Run("click ButtonBack", "wait 1");
-            Assert.Equal("GamesGallery", SceneController.Instance.CurrentScene);
+            Assert.Equal("GamesGallery", EngineLoop.ActiveScene);
             Assert.Equal("GamesGallery", EngineLoop.ActiveScene);
         }
 

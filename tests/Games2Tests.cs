@@ -87,8 +87,8 @@ namespace GamesTests
             }
             Assert.Equal(ThreeStars, PopupMessage());
 
-            Run("click ButtonBack");
-            Assert.Equal("GamesGallery", SceneController.Instance.CurrentScene);
+            Run("click ButtonBack", "wait 1");
+            Assert.Equal("GamesGallery", EngineLoop.ActiveScene);
         }
 
         [Fact]
@@ -194,8 +194,8 @@ namespace GamesTests
             Assert.Contains(game.CharactersRoll.Slots[2].sprite, game.Characters);
             Assert.Contains(game.SituationsRoll.Slots[2].sprite, game.Situations);
 
-            Run("click ButtonBack");
-            Assert.Equal("GamesGallery", SceneController.Instance.CurrentScene);
+            Run("click ButtonBack", "wait 1");
+            Assert.Equal("GamesGallery", EngineLoop.ActiveScene);
         }
 
         [Fact]

@@ -37,7 +37,7 @@ namespace GamesTests
             Player.Start("Loader");
             Run("wait 6");
             Assert.True(Logged("RELEASE 1.1: Loading local save"));
-            Assert.Equal("Profile", SceneController.Instance.CurrentScene);
+            Assert.Equal("Profile", EngineLoop.ActiveScene);
         }
 
         [Fact]

@@ -6,12 +6,6 @@ namespace GamesTests
 {
     public class MenuTests : PlayerTest
     {
-        /// <summary>The scene was loaded, or, where its builder isn't registered, its load was attempted.</summary>
-        static bool Opened(string scene)
-        {
-            return EngineLoop.HasScene(scene) ? EngineLoop.ActiveScene == scene : Logged("Scene '" + scene + "' couldn't be loaded");
-        }
-
         [Fact]
         public void MainMenuPlaysTheIntroOnTheFirstVisitAndSkipsItAfter()
         {
@@ -66,8 +60,8 @@ namespace GamesTests
             MainMenuController.SkipInitialAnimation = true;
             Player.Start("MainMenu");
             Run("wait 1", "click " + button, "wait 2");
-            Assert.Equal(scene, SceneController.Instance.CurrentScene);
-            Assert.True(Opened(scene));
+            Assert.Equal(scene, EngineLoop.ActiveScene);
+            Assert.Equal(scene, EngineLoop.ActiveScene);
         }
 
         [Fact]
@@ -81,7 +75,7 @@ namespace GamesTests
             Run("click ButtonAR", "wait 0.2");
             Assert.True(Player.Find("MainMenuFader").activeSelf);
             Run("wait 1");
-            Assert.True(Opened("PhotoMode"));
+            Assert.Equal("PhotoMode", EngineLoop.ActiveScene);
         }
 
         [Fact]
@@ -92,8 +86,8 @@ namespace GamesTests
             Assert.Equal(0, Player.Find("Game02Button").transform.localPosition.x);
             Assert.Equal(1, Player.Find("Game02Button/Game02Name").transform.localScale.x, 3);
             Run("click Game02Button", "wait 1");
-            Assert.Equal("Game02", SceneController.Instance.CurrentScene);
-            Assert.True(Opened("Game02"));
+            Assert.Equal("Game02", EngineLoop.ActiveScene);
+            Assert.Equal("Game02", EngineLoop.ActiveScene);
         }
 
         [Fact]

@@ -123,8 +123,8 @@ namespace GamesTests
             Assert.Equal("PaintMode", EngineLoop.ActiveScene);
             Assert.True(Get<DrawingSelection>("DrawingSelection").IsOpen);
 
-            Run("click ButtonBack");
-            Assert.Equal("MainMenu", SceneController.Instance.CurrentScene);
+            Run("click ButtonBack", "wait 1");
+            Assert.Equal("MainMenu", EngineLoop.ActiveScene);
         }
 
         // ---- PaintMode rules ----
@@ -237,10 +237,10 @@ namespace GamesTests
             Run("orient Portrait", "orient FaceUp", "wait 1");
             Assert.Equal(ScreenOrientation.Portrait, Screen.orientation);
 
-            Run("click ButtonBack");
+            Run("click ButtonBack", "wait 1");
             Assert.Equal(ScreenOrientation.LandscapeLeft, Screen.orientation);
             Assert.False(Screen.autorotateToPortrait);
-            Assert.Equal("MainMenu", SceneController.Instance.CurrentScene);
+            Assert.Equal("MainMenu", EngineLoop.ActiveScene);
         }
 
         [Fact]

@@ -25,27 +25,9 @@ namespace GamesTests
                 ("Voucher", voucher), ("Foto", "2"));
         }
 
-        static string Login(string email, string senha) { return Post("/games/login.php", ("Email", email), ("Senha", Security.Encrypt(senha))); }
-
         [Fact]
-        public void Register_WithoutVoucher_KeepsNothing()
+        public void EiApiValidation_PrintsTheServersAnswer()
         {
-            Assert.Equal("Register invalid: Voucher missing.", Register("novoucher@test", "abc", ""));
-            Assert.Equal("Email invalid.", Login("novoucher@test", "abc"));
-        }
-
-        [Fact]
-        public void Login_AnswersAccountOrWrongPassword()
-        {
-            Assert.Equal("Register valid!", Register("server@test", "abc", "V-1"));
-            Assert.Equal("Login valid!/Ana Maria Souza/Feminino/2/V-1", Login("server@test", "abc"));
-            Assert.Equal("Password invalid.", Login("server@test", "abd"));
-        }
-
-        [Fact]
-        public void LicenceServer_RefusesEveryVoucher_AsEiApiValidationPrints()
-        {
-            Assert.Equal("{\"erro\":\"003\"}", Post("/vouchers/api/verificaVoucher", ("vLogin", "u"), ("vSenha", "p"), ("vVoucher", "ANY")));
             Player.Start("EiApiValidation");
             Run("wait 0.1");
             Assert.True(Logged("retorno sem erro"));

@@ -147,7 +147,7 @@ namespace GamesTests
             LogIn(email, "segredo");
             Assert.Equal("Email já está logado!", Label("LoginFeedbackText"));
             Run("wait 2");
-            Assert.Equal("Profile", SceneController.Instance.CurrentScene);
+            Assert.Equal("Profile", EngineLoop.ActiveScene);
         }
 
         [Theory]
