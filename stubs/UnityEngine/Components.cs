@@ -11,8 +11,6 @@ namespace UnityEngine
     {
         public RenderTexture targetTexture;
         public Color backgroundColor;
-        public float orthographicSize = 5;
-        public float fieldOfView = 60;
 
         /// <summary>The first enabled camera tagged MainCamera on an active object.</summary>
         public static Camera main
@@ -24,8 +22,6 @@ namespace UnityEngine
         public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
 
         public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
-
-        public void Render() { }
     }
 
     public class Renderer : Component
@@ -84,15 +80,13 @@ namespace UnityEngine
         /// <summary>The player declares a shader property the material has.</summary>
         public void AddProperty(string propertyName) { if (!HasProperty(propertyName)) properties[propertyName] = null; }
 
-        public Color GetColor(string propertyName) { return properties.TryGetValue(propertyName, out var v) && v is Color c ? c : Color.clear; }
+        public Color GetColor(string propertyName) { return properties.TryGetValue(propertyName, out var v) && v is Color c ? c : default(Color); }
 
         public void SetColor(string propertyName, Color value) { properties[propertyName] = value; }
 
         public Texture GetTexture(string propertyName) { return properties.TryGetValue(propertyName, out var v) ? v as Texture : null; }
 
         public void SetTexture(string propertyName, Texture value) { properties[propertyName] = value; }
-
-        public float GetFloat(string propertyName) { return properties.TryGetValue(propertyName, out var v) && v is float f ? f : 0; }
 
         public void SetFloat(string propertyName, float value) { properties[propertyName] = value; }
     }
@@ -132,12 +126,6 @@ namespace UnityEngine
         }
 
         public Color32[] GetPixels32() { return (Color32[])pixels.Clone(); }
-
-        public void SetPixels32(Color32[] colors) { pixels = (Color32[])colors.Clone(); }
-
-        public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
-
-        public void SetPixel(int x, int y, Color color) { pixels[y * width + x] = color; }
 
         /// <summary>Copies from RenderTexture.active, as Unity reads back what a camera rendered.</summary>
         public void ReadPixels(Rect source, int destX, int destY)
@@ -232,7 +220,6 @@ namespace UnityEngine
     public class Canvas : Behaviour
     {
         public int sortingOrder;
-        public bool overrideSorting;
     }
 
     public class Collider : Component

@@ -15,7 +15,6 @@ namespace UnityEngine
         public static float deltaTime { get { return 1f / 30f; } }
         public static float unscaledDeltaTime { get { return deltaTime; } }
         public static float time { get; internal set; }
-        public static int frameCount { get { return EngineLoop.FrameCount; } }
     }
 
     public static class Debug
@@ -209,18 +208,6 @@ namespace UnityEngine
     public class HeaderAttribute : Attribute
     {
         public HeaderAttribute(string header) { }
-    }
-
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public class SpaceAttribute : Attribute
-    {
-        public SpaceAttribute(float height = 8) { }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public class TooltipAttribute : Attribute
-    {
-        public TooltipAttribute(string tooltip) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]

@@ -46,8 +46,6 @@ namespace UnityEngine
 
         public static string ActiveScene { get; private set; } = "";
 
-        public static int FrameCount { get; private set; }
-
         /// <summary>Forgets every object, scene, invoke, coroutine, log, input and preference in memory.</summary>
         public static void Reset()
         {
@@ -65,7 +63,6 @@ namespace UnityEngine
             pendingScene = null;
             ActiveScene = "";
             QuitRequested = false;
-            FrameCount = 0;
             Time.time = 0;
             Random.InitState(Environment.TickCount);
             Input.Reset();
@@ -81,8 +78,6 @@ namespace UnityEngine
                 sceneOrder.Add(name);
             scenes[name] = builder;
         }
-
-        public static bool HasScene(string name) { return scenes.ContainsKey(name); }
 
         /// <summary>Runs a builder: Awake and OnEnable of the components it adds wait until it ends,
         /// as Unity sets a scene's fields before it wakes the scene.</summary>
@@ -172,7 +167,6 @@ namespace UnityEngine
         /// <summary>Runs one frame of simulated time.</summary>
         public static void Frame()
         {
-            FrameCount++;
             Time.time += Time.deltaTime;
             GUI.Labels.Clear();
             foreach (var b in Running())

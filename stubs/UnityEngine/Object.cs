@@ -128,17 +128,6 @@ namespace UnityEngine
                 Collect(child, includeInactive, list);
         }
 
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; t != null; t = t.parent)
-            {
-                var c = t.gameObject.GetComponent<T>();
-                if (c != null)
-                    return c;
-            }
-            return default(T);
-        }
-
         public bool CompareTag(string value) { return tag == value; }
     }
 
@@ -164,8 +153,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObjectRef.GetComponentInChildren<T>(includeInactive); }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObjectRef.GetComponentsInChildren<T>(includeInactive); }
-
-        public T GetComponentInParent<T>() { return gameObjectRef.GetComponentInParent<T>(); }
 
         public bool CompareTag(string value) { return gameObjectRef.tag == value; }
     }
@@ -203,10 +190,6 @@ namespace UnityEngine
         public bool IsInvoking(string methodName) { return EngineLoop.invokes.Any(i => i.Target == (object)this && i.Method == methodName); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.StartCoroutine(this, routine); }
-
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-
-        public void StopAllCoroutines() { EngineLoop.coroutines.ForEach(c => { if (c.Owner == this) c.done = true; }); }
     }
 
     public class Transform : Component, IEnumerable
@@ -297,10 +280,6 @@ namespace UnityEngine
                 rotation = Quaternion.LookRotation(dir);
         }
 
-        public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
-
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-
         List<Transform> Siblings { get { return parentRef != null ? parentRef.children : EngineLoop.roots; } }
 
         public int GetSiblingIndex() { return Siblings.IndexOf(this); }
@@ -319,8 +298,6 @@ namespace UnityEngine
 
     public sealed class RectTransform : Transform
     {
-        public Vector2 sizeDelta = new Vector2(100, 100);
-
         public Vector2 anchoredPosition
         {
             get { return new Vector2(localPosition.x, localPosition.y); }

@@ -66,25 +66,21 @@ namespace UnityEngine.UI
     {
         public Color color = Color.white;
         public Material material;
-        public bool raycastTarget = true;
     }
 
-    public class MaskableGraphic : Graphic { }
-
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         public Sprite sprite;
-        public float fillAmount = 1;
 
         public void SetNativeSize() { }
     }
 
-    public class RawImage : MaskableGraphic
+    public class RawImage : Graphic
     {
         public Texture texture;
     }
 
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         public string text = "";
         public int fontSize = 14;
@@ -92,14 +88,14 @@ namespace UnityEngine.UI
 
     public struct ColorBlock
     {
-        public Color normalColor, highlightedColor, pressedColor, disabledColor;
+        public Color pressedColor;
     }
 
     public class Selectable : UIBehaviour
     {
         public bool interactable = true;
         public Graphic targetGraphic;
-        public ColorBlock colors = new ColorBlock { normalColor = Color.white, highlightedColor = Color.white, pressedColor = Color.white, disabledColor = Color.white };
+        public ColorBlock colors = new ColorBlock { pressedColor = Color.white };
 
         public bool IsInteractable() { return interactable && isActiveAndEnabled; }
     }
@@ -126,7 +122,7 @@ namespace UnityEngine.UI
             {
                 if (_isOn == value)
                     return;
-                if (!value && group != null && !group.allowSwitchOff && group.Others(this).All(t => !t.isOn))
+                if (!value && group != null && group.Others(this).All(t => !t.isOn))
                     return;
                 _isOn = value;
                 if (value && group != null)
@@ -139,7 +135,6 @@ namespace UnityEngine.UI
 
     public class ToggleGroup : UIBehaviour
     {
-        public bool allowSwitchOff;
 
         internal IEnumerable<Toggle> Others(Toggle toggle)
         {
@@ -177,7 +172,6 @@ namespace UnityEngine.UI
         public SubmitEvent onEndEdit = new SubmitEvent();
         public OnChangeEvent onValueChanged = new OnChangeEvent();
         public Graphic placeholder;
-        public int characterLimit;
         string _text = "";
 
         public string text
@@ -186,8 +180,6 @@ namespace UnityEngine.UI
             set
             {
                 var v = value ?? "";
-                if (characterLimit > 0 && v.Length > characterLimit)
-                    v = v.Substring(0, characterLimit);
                 if (v == _text)
                     return;
                 _text = v;
