@@ -441,7 +441,7 @@ namespace UnityEngine
             roots.Remove(clone.transform);
             map[go] = clone;
             map[go.transform] = clone.transform;
-            clone.SetActiveSilently(go.activeSelf);
+            clone.active = go.activeSelf;
             foreach (var c in go.components.Skip(1))
             {
                 var cc = (Component)Activator.CreateInstance(c.GetType(), true);
@@ -509,23 +509,6 @@ namespace UnityEngine
                 return copy;
             }
             return value;
-        }
-    }
-
-    public static class GameObjectExtensions
-    {
-        internal static void SetActiveSilently(this GameObject go, bool value)
-        {
-            var f = typeof(GameObject).GetField("_active", BindingFlags.Instance | BindingFlags.NonPublic);
-            f.SetValue(go, value);
-        }
-
-        public static bool IsChildOf(this Transform t, Transform parent)
-        {
-            for (var p = t; p != null; p = p.parent)
-                if (p == parent)
-                    return true;
-            return false;
         }
     }
 }

@@ -59,7 +59,7 @@ namespace UnityEngine
     {
         [NonSerialized] internal readonly List<Component> components = new List<Component>();
         [NonSerialized] internal bool dontDestroy;
-        [NonSerialized] bool _active = true;
+        [NonSerialized] internal bool active = true;
         public string tag = "Untagged";
 
         public GameObject() : this("New Game Object") { }
@@ -77,16 +77,16 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return this; } }
 
-        public bool activeSelf { get { return _active; } }
+        public bool activeSelf { get { return active; } }
 
-        public bool activeInHierarchy { get { return _active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
+        public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
         public void SetActive(bool value)
         {
-            if (value == _active)
+            if (value == active)
                 return;
             bool was = activeInHierarchy;
-            _active = value;
+            active = value;
             if (!was && activeInHierarchy)
                 EngineLoop.Activated(this);
             else if (was && !activeInHierarchy)
@@ -228,6 +228,14 @@ namespace UnityEngine
         }
 
         public Transform root { get { return parentRef == null ? this : parentRef.root; } }
+
+        internal bool IsChildOf(Transform other)
+        {
+            for (var p = this; p != null; p = p.parentRef)
+                if (p == other)
+                    return true;
+            return false;
+        }
 
         public int childCount { get { return children.Count; } }
 
