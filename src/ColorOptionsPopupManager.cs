@@ -56,7 +56,7 @@ public class ColorOptionsPopupManager : MonoBehaviour
             Popups[i].SetActive(false);
             PopupButtons[i].onClick.AddListener(() =>
             {
-                PlayClick();
+                AudioController.Instance.SFX_Click.Play();
                 bool open = !Popups[index].activeSelf;
                 CloseAll();
                 Popups[index].SetActive(open);
@@ -66,7 +66,7 @@ public class ColorOptionsPopupManager : MonoBehaviour
                 Image swatch = colorButton.GetComponent<Image>();
                 colorButton.onClick.AddListener(() =>
                 {
-                    PlayClick();
+                    AudioController.Instance.SFX_Click.Play();
                     Painter.UpdateBrushColor(swatch.color);
                     CloseAll();
                 });
@@ -79,14 +79,6 @@ public class ColorOptionsPopupManager : MonoBehaviour
         for (int i = 0; i < Popups.Length; i++)
         {
             Popups[i].SetActive(false);
-        }
-    }
-
-    void PlayClick()
-    {
-        if (AudioController.Instance)
-        {
-            AudioController.Instance.SFX_Click.Play();
         }
     }
 }

@@ -34,10 +34,7 @@ public class DrawingSelection : MonoBehaviour
         {
             return;
         }
-        if (AudioController.Instance)
-        {
-            AudioController.Instance.SFX_Click.Play();
-        }
+        AudioController.Instance.SFX_Click.Play();
         IsOpen = false;
         Painter.SetDrawing(index);
         Painter.ReadyToPaint = true;
