@@ -23,8 +23,12 @@ namespace GamesTests
             Assert.True(Player.Find("ButtonOptions").activeSelf);
             Assert.Equal(1, Player.Find("RightArrow").transform.localScale.x, 3);
 
-            Run("click GalleryButton", "wait 2", "click ButtonBack", "wait 2");
+            // MainMenu and GamesGallery share MusicMenu: it plays on after each change.
+            Run("click GalleryButton", "wait 2");
+            Assert.True(Get<AudioSource>("MusicMenu").isPlaying);
+            Run("click ButtonBack", "wait 2");
             Assert.Equal("MainMenu", EngineLoop.ActiveScene);
+            Assert.True(Get<AudioSource>("MusicMenu").isPlaying);
             Assert.False(Player.Find("Logo").activeSelf);
             Assert.False(Player.Find("Stars").activeSelf);
             Assert.Equal(Get<CameraColorChanger>("Main Camera").To, Camera.main.backgroundColor);

@@ -232,7 +232,7 @@ namespace GamesTests
             Run("wait 0.5", "orient LandscapeRight");
             Assert.Equal(ScreenOrientation.LandscapeRight, Screen.orientation);
             Assert.True(BaseInterface.Instance.SceneFader.activeSelf);
-            Run("wait 1");
+            Run("wait 1.5");
             Assert.False(BaseInterface.Instance.SceneFader.activeSelf);
             Run("orient Portrait", "orient FaceUp", "wait 1");
             Assert.Equal(ScreenOrientation.Portrait, Screen.orientation);

@@ -13,7 +13,7 @@ namespace GamesPlayer
             var ui = Obj("BaseInterface");
             var bi = ui.AddComponent<BaseInterface>();
             bi.SceneFader = Image("SceneFader", ui, "Fader").gameObject;
-            bi.SceneFaderAnimation = Fade(bi.SceneFader, 0.3f);
+            bi.SceneFaderAnimation = Fade(bi.SceneFader, 0.6f);
             bi.SceneFaderAnimation.FinalState();
             bi.PopupFader = Hidden("PopupFader", ui);
             bi.PopupFader.AddComponent<Image>().color = new Color(0, 0, 0, 0.6f);
