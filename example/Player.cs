@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using EasyAR;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -162,10 +161,6 @@ namespace GamesPlayer
             Frame();
         }
 
-        public static void Found(string name) { Need(name).GetComponent<ImageTargetBaseBehaviour>().Found(); Frame(); }
-
-        public static void Lost(string name) { Need(name).GetComponent<ImageTargetBaseBehaviour>().Lost(); Frame(); }
-
         /// <summary>The active scene, then each active object with what it shows.</summary>
         public static string Show(string name = null)
         {
@@ -226,8 +221,6 @@ namespace GamesPlayer
                     case "paint": Paint(F(1), F(2), F(3), F(4)); break;
                     case "key": Key(Enum.Parse<KeyCode>(words[1], true)); break;
                     case "orient": Orient(Enum.Parse<DeviceOrientation>(words[1], true)); break;
-                    case "found": Found(words[1]); break;
-                    case "lost": Lost(words[1]); break;
                     case "wait": Wait(F(1)); break;
                     case "show": output.Write(Show(words.Length > 1 ? words[1] : null)); break;
                     case "quit": return false;

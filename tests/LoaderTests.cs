@@ -14,6 +14,13 @@ namespace GamesTests
         }
 
         [Fact]
+        public void TheStart_RefusesAScene_BehindTheVoucherCheck()
+        {
+            Assert.Equal(2, Program.Main(new[] { "MainMenu" }));
+            Assert.Equal("", EngineLoop.ActiveScene);
+        }
+
+        [Fact]
         public void FreshSave_IsCreated_LogoPlays_ThenVoucher()
         {
             Player.Start("Loader");

@@ -243,17 +243,26 @@ namespace GamesTests
             Assert.Equal("MainMenu", EngineLoop.ActiveScene);
         }
 
+        /// <summary>The AR key is refused, so no tracker reports the target: a test begins behind the AR
+        /// licence by calling the game's own handler, as the tracker would.</summary>
+        static void TargetFound()
+        {
+            Get<CanvasTrackableEventHandler>("ImageTarget").OnTrackingFound();
+            Player.Frame();
+        }
+
         [Fact]
         public void ARFailsItsLicenceAndTheTargetShowsAndHidesItsCharacter()
         {
             Player.Start("PhotoMode");
             Assert.True(Logged("fail to build AR"));
             var character = Player.Find("Character");
+            Run("wait 1");
             Assert.False(character.activeSelf);
-            Run("found ImageTarget");
+            TargetFound();
             Assert.True(character.activeSelf);
             Assert.True(Get<CanvasTrackableEventHandler>("ImageTarget").IsFound);
-            Run("lost ImageTarget");
+            Get<CanvasTrackableEventHandler>("ImageTarget").OnTrackingLost();
             Assert.False(character.activeSelf);
             Assert.False(character.GetComponent<Renderer>().enabled);
             Assert.False(Get<Canvas>("NameCanvas").enabled);
@@ -263,7 +272,8 @@ namespace GamesTests
         public void TappingTheCharacterAnimatesItAndItsHeadSpeaks()
         {
             Player.Start("PhotoMode");
-            Run("found ImageTarget", "click Character");
+            TargetFound();
+            Run("click Character");
             var animator = Get<Animator>("Character");
             Assert.Equal(1, animator.Parameters["AnimationIndex"]);
             Assert.True(Get<AudioSource>("CharacterTap").isPlaying);
@@ -297,7 +307,7 @@ namespace GamesTests
         {
             Player.Start("PhotoMode");
             Player.Find("ARCamera").transform.position = new Vector3(x, y, z);
-            Run("found ImageTarget");
+            TargetFound();
             var angles = Player.Find("Head").transform.localEulerAngles;
             float Signed(float a) => a > 180 ? a - 360 : a;
             Assert.InRange(Signed(angles.x), pitch - 1, pitch + 1);
@@ -309,7 +319,7 @@ namespace GamesTests
         public void InteractionModesDriveTheAnimatorTheirOwnWay()
         {
             Player.Start("PhotoMode");
-            Run("found ImageTarget");
+            TargetFound();
             var body = Get<ModelInteraction>("Character");
             var animator = body.Animator;
             int clicks = 0;

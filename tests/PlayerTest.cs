@@ -11,7 +11,10 @@ namespace GamesTests
     /// </summary>
     public abstract class PlayerTest : IDisposable
     {
-        static readonly Lazy<string> server = new Lazy<string>(() => GamesServer.StandInServer.Address(GamesServer.StandInServer.Start("http://127.0.0.1:0")));
+        /// <summary>The sign-in stand-in's accounts: only a test's own call puts one in.</summary>
+        protected static readonly GamesServer.Accounts Accounts = new GamesServer.Accounts();
+
+        static readonly Lazy<string> server = new Lazy<string>(() => GamesServer.StandInServer.Address(GamesServer.StandInServer.Start("http://127.0.0.1:0", Accounts)));
 
         readonly string data = Path.Combine(Path.GetTempPath(), "games-test-" + Guid.NewGuid().ToString("N"));
 
@@ -23,8 +26,6 @@ namespace GamesTests
             Environment.SetEnvironmentVariable("GAMES_WEBCAM", null);
             Player.Reset();
         }
-
-        protected static string ServerAddress { get { return server.Value; } }
 
         protected static T Get<T>(string name) { return Player.Find(name).GetComponent<T>(); }
 

@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using System.Net.Http;
-using System.Threading.Tasks;
 using GamesPlayer;
 using UnityEngine;
 using UnityEngine.UI;
@@ -73,7 +70,7 @@ namespace GamesTests
         [Theory]
         [InlineData(0, "MainMenu")]
         [InlineData(1, "Profile")]
-        public async Task RegisterSavesTheProfileUploadsItAndOpensTheNextScene(int saved, string next)
+        public void RegisterSavesTheProfileSendsItAndOpensTheNextScene(int saved, string next)
         {
             if (saved == 0) Save(); else Save(("Beto", 0, 0));
             Player.Start("Register");
@@ -90,11 +87,9 @@ namespace GamesTests
             Assert.Equal(1, PlayerPrefs.GetInt("Profile" + saved + "Gender"));
             Assert.Equal(saved == 0 ? "GirlPhoto1" : null, Get<Image>("OptionsProfilePicture").sprite?.name);
 
-            // The account reached the server: it logs in with the e-mail and the encrypted password the game sent.
-            using var http = new HttpClient();
-            var form = new FormUrlEncodedContent(new Dictionary<string, string> { ["Email"] = email, ["Senha"] = Security.Encrypt("abc") });
-            var response = await http.PostAsync(ServerAddress + "/games/login.php", form);
-            Assert.Equal("Login valid!/Ana Souza/Feminino/1/VOUCHER-1", await response.Content.ReadAsStringAsync());
+            // The form reached the server, which refused the voucher and kept no account.
+            Assert.True(Logged("Text: Register invalid: Voucher VOUCHER-1 refused."));
+            Assert.False(Accounts.ByEmail.ContainsKey(email));
         }
 
         [Fact]

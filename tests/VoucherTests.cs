@@ -122,6 +122,13 @@ namespace GamesTests
             Assert.True(Logged("Validating: URL-VOUCHER-2"));
         }
 
+        /// <summary>Puts an account into the sign-in stand-in, its Senha passed through Security.Encrypt
+        /// as the game posts it.</summary>
+        static void AddAccount(string email, string senha, string voucher)
+        {
+            Accounts.ByEmail[email] = new GamesServer.Account { Nome = "Ana Maria Souza", Genero = "Feminino", Email = email, Senha = Security.Encrypt(senha), Voucher = voucher, Foto = "2" };
+        }
+
         static void LogIn(string email, string senha)
         {
             Run("type EmailField " + email, "type SenhaField " + senha, "click ButtonLoginOk", "wait 0.1");
@@ -131,7 +138,7 @@ namespace GamesTests
         public void Login_RegisteredAccount_FillsFirstSlot_GrantsAccess_OpensProfile()
         {
             var email = Guid.NewGuid().ToString("N") + "@test";
-            ServerTests.Register(email, "segredo", "VOUCHER-7");
+            AddAccount(email, "segredo", "VOUCHER-7");
             StartAtVoucher();
             Run("click ButtonLogin", "wait 1");
             Assert.False(Get<Button>("ButtonLoginOk").interactable);
@@ -158,7 +165,7 @@ namespace GamesTests
         {
             var email = Guid.NewGuid().ToString("N") + "@test";
             if (kind != "unknown")
-                ServerTests.Register(email, "segredo", "VOUCHER-8");
+                AddAccount(email, "segredo", "VOUCHER-8");
             StartAtVoucher();
             if (kind == "no server")
             {

@@ -1,5 +1,7 @@
 // Stand-in for the game's sign-in service: /games/register.php and /games/login.php.
-// Accounts are kept in memory only, keyed by Email.
+// An account needs a voucher that the licence server accepts, and the licence server stand-in accepts
+// none: register.php keeps no posted account. Accounts are kept in memory only, keyed by Email, and are
+// put in only by a test's own in-process call.
 using System.Collections.Concurrent;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
@@ -9,7 +11,7 @@ namespace GamesServer
 {
     public class Account
     {
-        public string Nome, DataNascimento, Genero, Telefone, Escola, Email, Senha, Voucher, Foto;
+        public string Nome, Genero, Email, Senha, Voucher, Foto;
     }
 
     public class Accounts
@@ -19,7 +21,6 @@ namespace GamesServer
 
     public static class SignInService
     {
-        public const string RegisterValid = "Register valid!";
         public const string RegisterNoVoucher = "Register invalid: Voucher missing.";
 
         /// <summary>The posted form, read as a plain url-encoded body: an encrypted Senha may hold a NUL
@@ -32,31 +33,16 @@ namespace GamesServer
 
         public static void Map(WebApplication app, Accounts accounts)
         {
-            // The game posts Senha already passed through Security.Encrypt, both here and at login,
-            // so it is kept as posted and compared as posted.
             app.MapPost("/games/register.php", async (HttpRequest request) =>
             {
                 var form = await ReadForm(request);
                 string voucher = form["Voucher"].ToString();
                 if (string.IsNullOrEmpty(voucher))
                     return RegisterNoVoucher;
-
-                var account = new Account
-                {
-                    Nome = form["Nome"].ToString(),
-                    DataNascimento = form["DataNascimento"].ToString(),
-                    Genero = form["Genero"].ToString(),
-                    Telefone = form["Telefone"].ToString(),
-                    Escola = form["Escola"].ToString(),
-                    Email = form["Email"].ToString(),
-                    Senha = form["Senha"].ToString(),
-                    Voucher = voucher,
-                    Foto = form["Foto"].ToString(),
-                };
-                accounts.ByEmail[account.Email] = account;
-                return RegisterValid;
+                return "Register invalid: Voucher " + voucher + " refused.";
             });
 
+            // The game posts Senha already passed through Security.Encrypt, so it is compared as posted.
             app.MapPost("/games/login.php", async (HttpRequest request) =>
             {
                 var form = await ReadForm(request);

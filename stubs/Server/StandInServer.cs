@@ -13,16 +13,16 @@ namespace GamesServer
     {
         public const string DefaultUrl = "http://127.0.0.1:5080";
 
-        /// <summary>Builds and starts the server (does not block). "http://127.0.0.1:0" binds a free
-        /// port; read the real one with Address(app). Each call has its own empty accounts.</summary>
-        public static WebApplication Start(string url)
+        /// <summary>Builds and starts the server (does not block), serving the accounts given.
+        /// "http://127.0.0.1:0" binds a free port; read the real one with Address(app).</summary>
+        public static WebApplication Start(string url, Accounts accounts)
         {
             var builder = WebApplication.CreateBuilder(new WebApplicationOptions());
             builder.Logging.SetMinimumLevel(LogLevel.Warning);
             builder.WebHost.UseUrls(url);
 
             var app = builder.Build();
-            SignInService.Map(app, new Accounts());
+            SignInService.Map(app, accounts);
             LicenceServer.Map(app);
             app.StartAsync().GetAwaiter().GetResult();
             return app;
@@ -44,7 +44,7 @@ namespace GamesServer
             for (int i = 0; i + 1 < args.Length; i++)
                 if (args[i] == "--urls") url = args[i + 1];
 
-            var app = StandInServer.Start(url);
+            var app = StandInServer.Start(url, new Accounts());
             System.Console.WriteLine("Stand-in server listening on " + StandInServer.Address(app));
             app.WaitForShutdownAsync().GetAwaiter().GetResult();
         }
