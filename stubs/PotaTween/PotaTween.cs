@@ -6,7 +6,7 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>Axis for PotaTween.SetPosition(axis, from, to).</summary>
-public enum TweenAxis { X, Y, Z }
+public enum TweenAxis { X, Y }
 
 /// <summary>Easing equations (only those the game calls, plus Linear, the default).</summary>
 public static class Ease
@@ -105,8 +105,6 @@ public class PotaTween : MonoBehaviour
     public int LoopCount { get; private set; }
     public bool IsPlaying { get; private set; }
     public bool IsReversed { get; private set; }
-    /// <summary>Eased-free progress of the current loop, 0..1, in the playing direction.</summary>
-    public float Progress { get; private set; }
 
     private float _elapsed;
     private Action _callback;
@@ -220,7 +218,6 @@ public class PotaTween : MonoBehaviour
     public void InitialState()
     {
         Stop();
-        Progress = 0;
         Apply(0);
     }
 
@@ -228,7 +225,6 @@ public class PotaTween : MonoBehaviour
     public void FinalState()
     {
         Stop();
-        Progress = 1;
         Apply(1);
     }
 
@@ -240,7 +236,6 @@ public class PotaTween : MonoBehaviour
         _callback = callback;
         _elapsed = 0;
         LoopCount = 0;
-        Progress = 0;
         Apply(reversed ? 1 : 0);
     }
 
@@ -251,7 +246,6 @@ public class PotaTween : MonoBehaviour
         if (_elapsed < Delay) return;
 
         float t = Duration > 0 ? Math.Min(1f, (_elapsed - Delay) / Duration) : 1f;
-        Progress = t;
         float eased = Ease.Evaluate(EaseEquation, t);
         Apply(IsReversed ? 1f - eased : eased);
         if (t < 1f) return;
@@ -265,7 +259,6 @@ public class PotaTween : MonoBehaviour
         {
             LoopCount++;
             _elapsed = Delay;
-            Progress = 0;
             Apply(IsReversed ? 1 : 0);
             return;
         }
@@ -326,15 +319,14 @@ public class PotaTween : MonoBehaviour
         Vector3 v = p.From + (p.To - p.From) * k;
         if (p.IsRelative) v = v + baseValue;
         if (!p.AxisOnly) return v;
-        float a = p.Axis == TweenAxis.X ? v.x : p.Axis == TweenAxis.Y ? v.y : v.z;
+        float a = p.Axis == TweenAxis.X ? v.x : v.y;
         return WithAxis(current, p.Axis, a);
     }
 
     private static Vector3 WithAxis(Vector3 v, TweenAxis axis, float value)
     {
         if (axis == TweenAxis.X) v.x = value;
-        else if (axis == TweenAxis.Y) v.y = value;
-        else v.z = value;
+        else v.y = value;
         return v;
     }
 

@@ -4,15 +4,12 @@ using System.Linq;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Hosting.Server.Features;
-using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 
 namespace GamesServer
 {
     public static class StandInServer
     {
-        public const string DefaultUrl = "http://127.0.0.1:5080";
-
         /// <summary>Builds and starts the server (does not block). "http://127.0.0.1:0" binds a free
         /// port; read the real one with Address(app). Each call has its own empty accounts.</summary>
         public static WebApplication Start(string url)
@@ -33,20 +30,6 @@ namespace GamesServer
         {
             var feature = ((IApplicationBuilder)app).ServerFeatures.Get<IServerAddressesFeature>();
             return feature.Addresses.First();
-        }
-    }
-
-    public static class Program
-    {
-        public static void Main(string[] args)
-        {
-            string url = StandInServer.DefaultUrl;
-            for (int i = 0; i + 1 < args.Length; i++)
-                if (args[i] == "--urls") url = args[i + 1];
-
-            var app = StandInServer.Start(url);
-            System.Console.WriteLine("Stand-in server listening on " + StandInServer.Address(app));
-            app.WaitForShutdownAsync().GetAwaiter().GetResult();
         }
     }
 }

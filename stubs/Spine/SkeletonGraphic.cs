@@ -9,7 +9,6 @@ namespace Spine
     /// <summary>One animation set on a track.</summary>
     public class TrackEntry
     {
-        public int TrackIndex;
         public string AnimationName;
         public bool Loop;
         /// <summary>Seconds played in the current loop.</summary>
@@ -29,7 +28,7 @@ namespace Spine
 
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
-            TrackEntry entry = new TrackEntry { TrackIndex = trackIndex, AnimationName = animationName, Loop = loop };
+            TrackEntry entry = new TrackEntry { AnimationName = animationName, Loop = loop };
             _tracks[trackIndex] = entry;
             return entry;
         }

@@ -32,10 +32,6 @@ namespace UnityEngine
         public Material[] sharedMaterials = { new Material("Default") };
 
         public Material material { get { return sharedMaterials[0]; } set { sharedMaterials[0] = value; } }
-
-        public Material sharedMaterial { get { return sharedMaterials[0]; } set { sharedMaterials[0] = value; } }
-
-        public Material[] materials { get { return sharedMaterials; } set { sharedMaterials = value; } }
     }
 
     public class MeshRenderer : Renderer { }
@@ -52,13 +48,11 @@ namespace UnityEngine
 
         public int positionCount { get { return _positions.Length; } set { Array.Resize(ref _positions, value); } }
 
-        public void SetPosition(int index, Vector3 position) { _positions[index] = position; }
-
         public Vector3 GetPosition(int index) { return _positions[index]; }
 
         public void SetPositions(Vector3[] positions) { _positions = (Vector3[])positions.Clone(); }
 
-        public Color startColor = Color.white, endColor = Color.white;
+        public Color startColor = Color.white;
     }
 
     public class Material : Object
@@ -67,11 +61,7 @@ namespace UnityEngine
 
         public Material(string name) { this.name = name; properties["_Color"] = Color.white; properties["_MainTex"] = null; }
 
-        public Material(Material source) { name = source.name; properties = new Dictionary<string, object>(source.properties); }
-
         public Material(Shader shader) : this(shader != null ? shader.name : "Default") { }
-
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 
@@ -87,8 +77,6 @@ namespace UnityEngine
         public Texture GetTexture(string propertyName) { return properties.TryGetValue(propertyName, out var v) ? v as Texture : null; }
 
         public void SetTexture(string propertyName, Texture value) { properties[propertyName] = value; }
-
-        public void SetFloat(string propertyName, float value) { properties[propertyName] = value; }
     }
 
     public class Shader : Object
@@ -112,7 +100,7 @@ namespace UnityEngine
         public virtual int height { get; set; }
     }
 
-    public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB = 3 }
+    public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
 
     public class Texture2D : Texture
     {
@@ -124,8 +112,6 @@ namespace UnityEngine
             this.height = height;
             pixels = new Color32[width * height];
         }
-
-        public Color32[] GetPixels32() { return (Color32[])pixels.Clone(); }
 
         /// <summary>Copies from RenderTexture.active, as Unity reads back what a camera rendered.</summary>
         public void ReadPixels(Rect source, int destX, int destY)
@@ -205,22 +191,15 @@ namespace UnityEngine
         }
 
         public Color32 GetPixel(int x, int y) { return x < width && y < height ? pixels[y * width + x] : new Color32(); }
-
-        public bool Create() { return true; }
     }
 
     public class Sprite : Object
     {
-        public Texture2D texture;
-
         /// <summary>The player makes blank placeholder sprites named after what they show.</summary>
         public Sprite(string name) { this.name = name; }
     }
 
-    public class Canvas : Behaviour
-    {
-        public int sortingOrder;
-    }
+    public class Canvas : Behaviour { }
 
     public class Collider : Component
     {
@@ -235,7 +214,6 @@ namespace UnityEngine
 
         public void SetBool(string name, bool value) { Parameters[name] = value; }
         public void SetInteger(string name, int value) { Parameters[name] = value; }
-        public void SetFloat(string name, float value) { Parameters[name] = value; }
         public void SetTrigger(string name) { Parameters[name] = "trigger"; }
         public bool GetBool(string name) { return Parameters.TryGetValue(name, out var v) && v is bool b && b; }
         public void Play(string stateName) { State = stateName; }
@@ -266,7 +244,7 @@ namespace UnityEngine
         public void Pause() { _startedAt = -1; }
     }
 
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { }
 
     public class GUIStyleState
     {
@@ -288,13 +266,13 @@ namespace UnityEngine
         public static void Label(Rect position, string text, GUIStyle style) { Labels.Add(text); }
     }
 
-    public class Collider2D : Behaviour
+    public abstract class Collider2D : Behaviour
     {
         public Vector2 offset;
 
-        internal virtual bool Contains(Vector2 point) { return false; }
+        internal abstract bool Contains(Vector2 point);
 
-        internal virtual bool Overlaps(Collider2D other) { return false; }
+        internal abstract bool Overlaps(Collider2D other);
     }
 
     public class BoxCollider2D : Collider2D
@@ -323,7 +301,6 @@ namespace UnityEngine
     {
         public Collider2D collider { get; internal set; }
         public Vector2 point { get; internal set; }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
 
         public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }

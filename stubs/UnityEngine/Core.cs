@@ -55,7 +55,7 @@ namespace UnityEngine
         }
     }
 
-    public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
+    public enum ScreenOrientation { Unknown, Portrait, LandscapeLeft, LandscapeRight }
 
     public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
 
@@ -64,7 +64,7 @@ namespace UnityEngine
         public static int width = 1920;
         public static int height = 1080;
         public static ScreenOrientation orientation;
-        public static bool autorotateToLandscapeLeft, autorotateToLandscapeRight, autorotateToPortrait, autorotateToPortraitUpsideDown;
+        public static bool autorotateToLandscapeLeft, autorotateToLandscapeRight, autorotateToPortrait;
 
         internal static void Reset()
         {
@@ -154,11 +154,6 @@ namespace UnityEngine
             return Values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number && v.TryGetInt32(out var i) ? i : defaultValue;
         }
 
-        public static float GetFloat(string key, float defaultValue = 0)
-        {
-            return Values.TryGetValue(key, out var v) && v.ValueKind == JsonValueKind.Number ? v.GetSingle() : defaultValue;
-        }
-
         public static void DeleteAll() { Values.Clear(); }
 
         public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Values)); }
@@ -185,10 +180,7 @@ namespace UnityEngine
 
     public class YieldInstruction { }
 
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get { return true; } }
-    }
+    public class AsyncOperation : YieldInstruction { }
 
     public sealed class WaitForSeconds : YieldInstruction
     {
@@ -219,7 +211,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public class TextAreaAttribute : Attribute
     {
-        public TextAreaAttribute() { }
         public TextAreaAttribute(int minLines, int maxLines) { }
     }
 
@@ -228,6 +219,12 @@ namespace UnityEngine
     {
         public RequireComponent(Type type) { }
     }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public class MultilineAttribute : Attribute
+    {
+        public MultilineAttribute() { }
+    }
 }
 
 namespace UnityEngine.SceneManagement
@@ -235,7 +232,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
     }
 
     public static class SceneManager
@@ -245,17 +241,7 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetActiveScene()
         {
-            return new Scene { name = EngineLoop.ActiveScene, buildIndex = EngineLoop.SceneIndex(EngineLoop.ActiveScene) };
+            return new Scene { name = EngineLoop.ActiveScene };
         }
-    }
-}
-
-namespace UnityEngine
-{
-    [AttributeUsage(AttributeTargets.Field)]
-    public class MultilineAttribute : Attribute
-    {
-        public MultilineAttribute() { }
-        public MultilineAttribute(int lines) { }
     }
 }

@@ -130,8 +130,6 @@ namespace UnityEngine
                 pendingScene = name;
         }
 
-        internal static int SceneIndex(string name) { return sceneOrder.IndexOf(name); }
-
         /// <summary>Every live GameObject, roots first, depth first, in sibling order.</summary>
         public static IEnumerable<GameObject> AllObjects()
         {

@@ -31,9 +31,7 @@ namespace UnityEngine
 
         public override int GetHashCode() { return base.GetHashCode(); }
 
-        public override string ToString() { return name + " (" + GetType().Name + ")"; }
-
-        public static void Destroy(Object obj, float t = 0) { EngineLoop.Destroy(obj); }
+        public static void Destroy(Object obj) { EngineLoop.Destroy(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -62,8 +60,6 @@ namespace UnityEngine
         [NonSerialized] internal bool active = true;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -74,8 +70,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return (Transform)components[0]; } }
-
-        public GameObject gameObject { get { return this; } }
 
         public bool activeSelf { get { return active; } }
 
@@ -106,8 +100,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(c => !((Object)(object)c).destroyed); }
 
-        public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed); }
-
         public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
 
         public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
@@ -127,8 +119,6 @@ namespace UnityEngine
             foreach (Transform child in t)
                 Collect(child, includeInactive, list);
         }
-
-        public bool CompareTag(string value) { return tag == value; }
     }
 
     public class Component : Object
@@ -142,11 +132,7 @@ namespace UnityEngine
 
         public override string name { get { return gameObjectRef.name; } set { gameObjectRef.name = value; } }
 
-        public string tag { get { return gameObjectRef.tag; } set { gameObjectRef.tag = value; } }
-
         public T GetComponent<T>() { return gameObjectRef.GetComponent<T>(); }
-
-        public Component GetComponent(Type type) { return gameObjectRef.GetComponent(type); }
 
         public T[] GetComponents<T>() { return gameObjectRef.GetComponents<T>(); }
 
@@ -184,8 +170,6 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) { EngineLoop.invokes.Add(new EngineLoop.PendingInvoke { Target = this, Method = methodName, Time = Time.time + time }); }
 
         public void CancelInvoke(string methodName) { EngineLoop.invokes.RemoveAll(i => i.Target == (object)this && i.Method == methodName); }
-
-        public void CancelInvoke() { EngineLoop.invokes.RemoveAll(i => i.Target == (object)this); }
 
         public bool IsInvoking(string methodName) { return EngineLoop.invokes.Any(i => i.Target == (object)this && i.Method == methodName); }
 
@@ -243,8 +227,6 @@ namespace UnityEngine
 
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
-        public Transform Find(string n) { return children.FirstOrDefault(c => c.name == n); }
-
         public Vector3 lossyScale { get { return parentRef == null ? localScale : Vector3.Scale(parentRef.lossyScale, localScale); } }
 
         public Vector3 position
@@ -278,8 +260,6 @@ namespace UnityEngine
         public Vector3 right { get { return rotation * Vector3.right; } }
 
         public Vector3 up { get { return rotation * Vector3.up; } }
-
-        public void LookAt(Transform target) { LookAt(target.position); }
 
         public void LookAt(Vector3 worldPosition)
         {

@@ -1,5 +1,6 @@
 // Stand-in for Unity's WWW and WWWForm: the request is really sent (HttpClient). The setting GAMES_SERVER
-// (e.g. http://127.0.0.1:5080) replaces the scheme and host of every URL, so no run leaves this machine.
+// (e.g. http://127.0.0.1:5080) replaces the scheme and host of every URL, so no run leaves this machine
+// when GAMES_SERVER is set (the start and the tests set it).
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -15,7 +16,7 @@ namespace UnityEngine
         public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
     }
 
-    public class WWW : IDisposable
+    public class WWW
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
         readonly string url;
@@ -23,15 +24,11 @@ namespace UnityEngine
         bool finished;
         string _text = "", _error;
 
-        public WWW(string url) : this(url, null) { }
-
         public WWW(string url, WWWForm form)
         {
             this.url = url;
             this.form = form;
         }
-
-        public bool isDone { get { Wait(); return true; } }
 
         public string text { get { Wait(); return _text; } }
 
@@ -67,7 +64,5 @@ namespace UnityEngine
                 _error = "Cannot connect to destination host: " + (e.InnerException ?? e).Message;
             }
         }
-
-        public void Dispose() { }
     }
 }

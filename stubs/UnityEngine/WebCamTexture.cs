@@ -14,8 +14,6 @@ namespace UnityEngine
 
         public bool isPlaying { get; private set; }
 
-        public WebCamTexture() : this(0, 0) { }
-
         public WebCamTexture(int requestedWidth, int requestedHeight)
         {
             _requestedWidth = requestedWidth;
@@ -27,11 +25,6 @@ namespace UnityEngine
         {
             isPlaying = true;
             LoadFrame();
-        }
-
-        public void Stop()
-        {
-            isPlaying = false;
         }
 
         /// <summary>The current frame, bottom row first. While playing, the file is read again each call.</summary>

@@ -5,14 +5,7 @@ using UnityEngine;
 namespace ZXing
 {
     /// <summary>The package's BarcodeReaderGeneric as an IBarcodeReader, with Decode(Color32[], width, height).</summary>
-    public class BarcodeReader : BarcodeReaderGeneric, IBarcodeReader
-    {
-        /// <summary>Pixels in Unity's row order (bottom row first), as GetPixels32 gives them.</summary>
-        public Result Decode(Color32[] pixels, int width, int height)
-        {
-            return Decode(Color32Source.Create(pixels, width, height));
-        }
-    }
+    public class BarcodeReader : BarcodeReaderGeneric, IBarcodeReader { }
 
     /// <summary>Lets code holding an IBarcodeReader call Decode(Color32[], width, height), as on Unity.</summary>
     public static class BarcodeReaderColor32Extensions
