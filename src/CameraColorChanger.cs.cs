@@ -30,9 +30,9 @@ public class CameraColorChanger : MonoBehaviour {
             return;
         }
         
-        _camera.backgroundColor = Color.Lerp(From, To, _timer);
-
         _timer += Time.deltaTime;
+
+        _camera.backgroundColor = Color.Lerp(From, To, _timer / Duration);
         if (_timer >= Duration)
         {
             _timer = 0;
@@ -44,6 +44,7 @@ public class CameraColorChanger : MonoBehaviour {
 
     public void StartColorChange()
     {
+        _delayTimer = 0;
         _startUpdate = true;
     }
 

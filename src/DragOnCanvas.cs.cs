@@ -59,6 +59,8 @@ public class DragOnCanvas : Drag {
     {
         if(OutsideLimitArea(newPosition)) return;
         
+        // The target's own depth, so a perspective camera puts it under the pointer.
+        newPosition.z = Camera.main.WorldToScreenPoint(_dragTarget.position).z;
         newPosition = Camera.main.ScreenToWorldPoint(newPosition);
         
         switch(DragOnPlane)

@@ -28,9 +28,12 @@ public class FPSDisplay : MonoBehaviour {
 
     //OnGUI -----------------------------------------------------------
     private void OnGUI() {
-        // Only EnableFpsOnBuild draws the label. EnableFpsOnEditor alone only keeps the average
-        // updated.
+        // EnableFpsOnEditor draws the label in the editor, EnableFpsOnBuild in a build.
+#if UNITY_EDITOR
+        if (EnableFpsOnEditor) {
+#else
         if (EnableFpsOnBuild) {
+#endif
             ShowFpsOnDisplay();
         }
     }

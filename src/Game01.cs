@@ -91,10 +91,12 @@ public class Game01 : MonoBehaviour
         for(int i = 0; i < 3; i++)
         {
             // When the pool is empty it is refilled, then the character just placed is removed so
-            // it never comes up twice in a row. With eight characters, rounds one and two use six,
-            // so the pool runs out during round three.
+            // it never comes up twice in a row, and so are those already dealt this round (their
+            // slots are no longer free). With eight characters, rounds one and two use six, so the
+            // pool runs out during round three.
             if(CharIndexes.Count <= 0){ResetCharIndexes();}
             if(CharIndexes.Contains(_lastCharSorted)){CharIndexes.Remove(_lastCharSorted);}
+            for(int s = 0; s < 3; s++){if(!SlotIndexes.Contains(s)){CharIndexes.Remove(CharSlots[s].Identifier);}}
 
             int chosenChar = CharIndexes[Random.Range(0, CharIndexes.Count)];
             int chosenSlot = SlotIndexes[Random.Range(0, SlotIndexes.Count)];

@@ -41,8 +41,8 @@ public class Game01CharSlot : MonoBehaviour {
             _duplicateOnSlot.transform.SetSiblingIndex(0);
         });
 
-        // Leaving a name slot does not clear _nameSlotOnCollision, because OnTriggerExit2D is
-        // empty. The last slot entered is the one judged on drop.
+        // Leaving a name slot clears _nameSlotOnCollision in OnTriggerExit2D, so only the slot
+        // under the picture is judged on drop.
         Drag.onDragEnd.AddListener((d) => {
             //Check name slot on collision
             if(_nameSlotOnCollision != null) {
@@ -146,5 +146,12 @@ public class Game01CharSlot : MonoBehaviour {
     }
 
     private void OnTriggerExit2D(Collider2D other) {
+        if(_nameSlotOnCollision != null && other.GetComponent<Game01NameSlot>() == _nameSlotOnCollision) {
+            _nameSlotOnCollision = null;
+            // A drop on the slot has already destroyed the preview.
+            if(_duplicateOnNameSlot != null) {
+                Destroy(_duplicateOnNameSlot.gameObject);
+            }
+        }
     }
 }

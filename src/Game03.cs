@@ -296,7 +296,7 @@ public class Game03Letter : MonoBehaviour
 }
 
 
-public class Game03Word : MonoBehaviour
+public class Game03Word
 {
     public List<Game03Letter> Letters;
     public int NumberOfLettersToRemove { get; set; }
@@ -341,7 +341,7 @@ public class Game03Word : MonoBehaviour
 
     public void RemoveLetterFromWord(int letterIndex)
     {
-        print("Removing letter");
+        Debug.Log("Removing letter");
 
         // The event fires before the letters are shifted, so a round reset scheduled by it runs
         // later through Invoke.
@@ -349,7 +349,7 @@ public class Game03Word : MonoBehaviour
 
         if (NumberOfLettersToRemove <= 0)
         {
-            print("All letters removed");
+            Debug.Log("All letters removed");
             OnAllLettersRemoved?.Invoke();
         }
 
@@ -366,7 +366,7 @@ public class Game03Word : MonoBehaviour
     {
         for (int i = 0; i < Letters.Count; i++)
         {
-            Destroy(Letters[i].gameObject);
+            UnityEngine.Object.Destroy(Letters[i].gameObject);
         }
     }
 }

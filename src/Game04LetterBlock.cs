@@ -49,8 +49,8 @@ public class Game04LetterBlock : MonoBehaviour
 
         Drag.onDragEnd.AddListener((d) =>
         {
-            // _slotOnCollision is the last slot entered. It is never cleared on exit, so a drop
-            // can still count after leaving the slot.
+            // _slotOnCollision is the slot under the block: leaving it clears it in
+            // OnTriggerExit2D.
             if (_slotOnCollision != null)
             {
                 if (Letter == _slotOnCollision.Letter)
@@ -113,6 +113,17 @@ public class Game04LetterBlock : MonoBehaviour
             _duplicateOnSlot.SetFadeState();
             _duplicateOnSlot.transform.SetSiblingIndex(transform.GetSiblingIndex());
             _duplicateOnSlot.transform.position = _slotOnCollision.BlockPosition;
+        }
+    }
+
+    void OnTriggerExit2D(Collider2D other)
+    {
+        if (_slotOnCollision != null && other.GetComponent<Game04LetterSlot>() == _slotOnCollision)
+        {
+            _slotOnCollision = null;
+            // A drop on the slot has already destroyed the preview.
+            if (_duplicateOnSlot != null)
+                Destroy(_duplicateOnSlot.gameObject);
         }
     }
 

@@ -113,8 +113,9 @@ public class Game05 : MonoBehaviour
     {
         for (int i = 0; i < Cards.Length; i++)
         {
-            // Matched cards stay disabled, so a found pair can't be picked again.
-            if (Cards[i].CardIsMatched == false)
+            // Matched cards stay disabled, so a found pair can't be picked again, and so does the
+            // first card of the pair being picked.
+            if (Cards[i].CardIsMatched == false && Cards[i] != _firstCardSelected)
             {
                 Cards[i].Button.interactable = true;
             }

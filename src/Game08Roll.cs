@@ -100,6 +100,7 @@ public class Game08Roll : MonoBehaviour
 
 		Slots[2].sprite = _slotSprites[spriteIndex];
 		Slots[2].SetNativeSize();
+		_firstSlotSprite = Slots[2].sprite;
 
 		print (gameObject.name + ": Correct sprite is " + spriteIndex);
 	}

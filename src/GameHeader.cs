@@ -38,9 +38,10 @@ public class GameHeader : MonoBehaviour
 
     public void PlayCorrectFeedback(float duration = 2f)
     {
-        // Stopping first lets new feedback cut off a colour tween still running from the previous
-        // answer.
+        // Stopping first lets new feedback cut off a colour tween, or a reset, still pending from
+        // the previous answer.
         ColorAnimation.Stop();
+        CancelInvoke("ResetColorToDefault");
 
         // The int overload of Random.Range excludes the maximum, so any entry can be picked; the
         // array must not be empty.
@@ -57,6 +58,7 @@ public class GameHeader : MonoBehaviour
     public void PlayWrongFeedback(float duration = 2f)
     {
         ColorAnimation.Stop();
+        CancelInvoke("ResetColorToDefault");
 
         HeaderText.text = WrongTexts[Random.Range(0, WrongTexts.Length)];
         ColorAnimation.SetColor(DefaultColor, WrongColor, "_Color").Play (()=>

@@ -69,6 +69,10 @@ public class Music : MonoBehaviour
         Source.volume = 0;
         Source.Play();
         _fade = true;
+        // A stop fade still running is dropped, with its Stop callback.
+        _fadeStop = false;
+        _fadeTimer = 0;
+        _fadeCallback = null;
         _fadeDuration = 1f;
     }
 

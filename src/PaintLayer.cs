@@ -13,6 +13,7 @@ public class PaintLayer : MonoBehaviour
     RenderTexture _renderTexture;
     Material _canvasMaterial;
     Collider2D _canvasCollider;
+    Texture2D _flattenedTexture;
 
     int _brushCounter = 0;
     bool _saving = false;
@@ -104,7 +105,9 @@ public class PaintLayer : MonoBehaviour
         RenderTexture.active = null;
 
         // The flattened image becomes the canvas base, so destroying the brush objects keeps their
-        // strokes.
+        // strokes. It replaces the previous flattened image, which is released.
+        Destroy(_flattenedTexture);
+        _flattenedTexture = tex;
         _canvasMaterial.mainTexture = tex;
         foreach (Transform child in BrushContainer.transform)
         {

@@ -27,8 +27,11 @@ public class QrController : MonoBehaviour
     public void StartQrCodeVerification()
     {
         _waitingForQR = true;
+        // A second start goes on with the same camera and one polling loop.
+        CancelInvoke("VerifyCodeOnCamera");
 
-        _camera = new WebCamTexture(Width, Height);
+        if (_camera == null)
+            _camera = new WebCamTexture(Width, Height);
 
         if (_camera != null)
         {
@@ -77,6 +80,7 @@ public class QrController : MonoBehaviour
                     VoucherController.Database.ValidateVoucher(VoucherController.VoucherText);
                 }
                 _waitingForQR = false;
+                _camera.Stop();
             }
         }
         catch (Exception ex) { Debug.LogWarning(ex.Message); }

@@ -83,6 +83,8 @@ public class RegisterController : MonoBehaviour
             if (_numberOfCompletedFields < _numberOfFieldsNecessary)
                 return;
 
+            // One tap registers once: the button stays off while the animations play.
+            RegisterButton.interactable = false;
             AudioController.Instance.SFX_Click.Play();
 
             // The current count is the new profile's zero-based index. With 2 saved profiles this

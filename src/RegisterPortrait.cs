@@ -80,7 +80,15 @@ public class RegisterPortrait : MonoBehaviour
     private void GenderChangeCallback()
     {
         CenterPhoto.sprite = GetSpriteByGender(CurrentIndex);
-        CenterToBottom.Reverse(() => { UnlockButtons(); });
+        CenterToBottom.Reverse(() =>
+        {
+            UnlockButtons();
+
+            if (IndexOutOfBounds(CurrentIndex - 1))
+                LeftArrow.interactable = false;
+            if (IndexOutOfBounds(CurrentIndex + 1))
+                RightArrow.interactable = false;
+        });
     }
 
     private void LeftArrowCallback()

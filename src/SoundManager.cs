@@ -30,6 +30,10 @@ public class SoundManager : MonoBehaviour
 		{
 			Destroy(gameObject);
 		}
+		else
+		{
+			_instance = this;
+		}
 		DontDestroyOnLoad(gameObject);
 	}
 

@@ -294,10 +294,10 @@ public class TexturePainterNew : MonoBehaviour
     {
         // Stamps start at from and step by BrushSpacing, stopping short of to, which is stamped as
         // the next segment's start. A distance of 0.05 at spacing 0.015 stamps at 0, 0.015, 0.03
-        // and 0.045. Equal points stamp nothing.
+        // and 0.045. Equal points, or a spacing of zero, stamp nothing.
         float distance = Mathf.Abs(Vector3.Distance(from, to));
         float spacing = 0.0f;
-        while (spacing < distance)
+        while (spacing < distance && BrushSpacing > 0)
         {
             Vector3 point = Vector3.Lerp(from, to, spacing / distance);
             CreateBrush(point);

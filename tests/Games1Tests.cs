@@ -34,9 +34,7 @@ namespace GamesTests
 
         static int NameOf(int picture)
         {
-            // Round three can deal a character twice; the name not yet matched is the free one.
-            return Array.FindIndex(G1.NameSlots, n => n.Identifier == G1.CharSlots[picture].Identifier
-                && n.FeedbackAnimation.GetComponent<Image>().color != Color.green);
+            return Array.FindIndex(G1.NameSlots, n => n.Identifier == G1.CharSlots[picture].Identifier);
         }
 
         [Fact]
@@ -90,9 +88,14 @@ namespace GamesTests
             Assert.Equal(0, feedback.color.a);
             Assert.Null(Player.Find("Picture0(Clone)"));
 
-            // A drop outside every name puts the picture back without a score.
+            // A drop outside every name puts the picture back without a score, also once it has
+            // passed over a name on the way.
             Run("drag Picture0 Header");
             Assert.Equal(start, picture.transform.position);
+            new GameObject("PastTheNames").transform.position = start + new Vector3(0, -800, 0);
+            Run("drag Picture0 PastTheNames");
+            Assert.Equal(start, picture.transform.position);
+            Assert.Null(Player.Find("Picture0(Clone)"));
             GamesPointsController.Instance.OnMatchCompleted();
             Assert.False(GamesPointsController.Instance.StarOneUnlocked);
         }
@@ -245,17 +248,19 @@ namespace GamesTests
             var slot = G4.LetterSlots[0];
             var block = G4.LetterBlocks.First(b => b.gameObject.activeSelf && b.Letter != slot.Letter);
             var start = block.transform.position;
-            Run($"drag {block.name} Header");
-            Assert.Equal(start, block.transform.position);
-            Assert.True(block.Line.gameObject.activeSelf);
-            Assert.Null(Player.Find(block.name + "(Clone)"));
-
             Run($"drag {block.name} LetterSlot0", "wait 0.5");
             AssertHeader(Header.WrongTexts, Header.WrongColor, Header.NegativeFeedback);
             Assert.Equal(start, block.transform.position);
             Assert.True(block.Drag.IsEnabled);
             Assert.True(slot.Collider.enabled);
             Assert.Equal(0, G4.NumberOfBlocksCompleted);
+
+            // A later drop outside every slot is judged against none.
+            new GameObject("AboveTheBlock").transform.position = start + new Vector3(0, 150, 0);
+            Run($"drag {block.name} AboveTheBlock");
+            Assert.Equal(start, block.transform.position);
+            Assert.True(block.Line.gameObject.activeSelf);
+            Assert.Null(Player.Find(block.name + "(Clone)"));
         }
 
         // ---- Points and popup ----

@@ -52,7 +52,9 @@ namespace GamesTests
             var cards = global::Game05.Instance.Cards;
             var first = cards[0];
             var other = cards.First(c => c.Identifier != first.Identifier);
-            Run("click " + first.name, "wait 0.6", "click " + other.name);
+            Run("click " + first.name, "wait 0.6");
+            Assert.False(first.Button.interactable);
+            Run("click " + other.name);
             Assert.Equal(first.CardImage, first.Image.sprite);
             Run("wait 0.9");
             Assert.Contains(Header.HeaderText.text, Header.WrongTexts);
@@ -193,6 +195,17 @@ namespace GamesTests
             Assert.True(game.LeverAnimation.AnimationState.GetCurrent(0).IsComplete);
             Assert.Contains(game.CharactersRoll.Slots[2].sprite, game.Characters);
             Assert.Contains(game.SituationsRoll.Slots[2].sprite, game.Situations);
+
+            // Each spin starts from the result shown: slot 0 carries it.
+            for (int spin = 0; spin < 3; spin++)
+            {
+                var shown = game.CharactersRoll.Slots[2].sprite;
+                Run("click LeverButton");
+                while (!game.CharactersRoll.RollAnimation.IsPlaying)
+                    Player.Frame();
+                Assert.Same(shown, game.CharactersRoll.Slots[0].sprite);
+                Run("wait 3");
+            }
 
             Run("click ButtonBack", "wait 1");
             Assert.Equal("GamesGallery", EngineLoop.ActiveScene);

@@ -15,6 +15,11 @@ namespace GamesTests
             Run("wait 1");
             Assert.True(Player.Find("Logo").transform.localScale.x > 0);
             Assert.Equal(camera.From, Camera.main.backgroundColor);
+            // The colour change takes its 1.5 s: 0.7 s in, it is about halfway.
+            while (Camera.main.backgroundColor == camera.From)
+                Player.Frame();
+            Run("wait 0.7");
+            Assert.InRange(Camera.main.backgroundColor.r, 0.2f, 0.3f);
             Run("wait 8");
             Assert.Equal(0, Get<UnityEngine.UI.Image>("Logo").color.a);
             Assert.Equal(camera.To, Camera.main.backgroundColor);
@@ -34,6 +39,22 @@ namespace GamesTests
             Assert.Equal(Get<CameraColorChanger>("Main Camera").To, Camera.main.backgroundColor);
             Assert.Equal(0, Player.Find("Container").transform.localPosition.y);
             Assert.Equal(1, Player.Find("RightArrow").transform.localScale.x, 3);
+        }
+
+        [Fact]
+        public void MusicPlayedAgainDuringItsStopFadePlaysOn()
+        {
+            MainMenuController.SkipInitialAnimation = true;
+            Player.Start("MainMenu");
+            var music = Get<Music>("MusicMenu");
+            music.PlayWithFade();
+            Run("wait 1.5");
+            music.StopWithFade();
+            Run("wait 0.2");
+            music.PlayWithFade();
+            Run("wait 1.5");
+            Assert.True(music.Source.isPlaying);
+            Assert.Equal(1, music.Source.volume);
         }
 
         [Fact]

@@ -163,6 +163,15 @@ namespace GamesTests
         }
 
         [Fact]
+        public void AStrokeEndsAtASpacingOfZero()
+        {
+            StartPainting();
+            Painter.BrushSize.minValue = 0;
+            Run("slide BrushSizeSlider 0");
+            Assert.True(System.Threading.Tasks.Task.Run(() => Run("paint 0.2 0.3 0.6 0.3")).Wait(30000));
+        }
+
+        [Fact]
         public void NoStrokeWhileAColourPopupIsOpen()
         {
             StartPainting();

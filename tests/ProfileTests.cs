@@ -77,7 +77,9 @@ namespace GamesTests
             string email = "ana" + saved + "@example.com";
             Run("click PortraitRightArrow", "wait 1", "click FemaleToggle", "wait 1");
             FillForm(email);
-            Run("click RegisterButton", "wait 3");
+            Run("click RegisterButton");
+            Assert.False(Get<Button>("RegisterButton").interactable);
+            Run("wait 3");
 
             Assert.Equal(next, EngineLoop.ActiveScene);
             Assert.Equal(saved + 1, PlayerPrefs.GetInt("NumberOfRegisters"));
@@ -115,6 +117,11 @@ namespace GamesTests
             Assert.Equal(female.OffColor, Get<GraphicToggle>("MaleToggle").Graphic.color);
             Run("click MaleToggle", "wait 1");
             Assert.Equal("BoyPhoto2", portrait.CenterPhoto.sprite.name);
+
+            // On the first portrait a gender change keeps the left arrow off.
+            Run("click PortraitLeftArrow", "wait 1", "click PortraitLeftArrow", "wait 1", "click FemaleToggle", "wait 1");
+            Assert.Equal("GirlPhoto0", portrait.CenterPhoto.sprite.name);
+            Assert.False(portrait.LeftArrow.interactable);
         }
 
         [Theory]

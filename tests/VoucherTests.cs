@@ -106,6 +106,12 @@ namespace GamesTests
             ScanAndExpectRefusal();
             Assert.True(Logged("DECODED TEXT FROM QR: QR-VOUCHER-1"));
             Assert.True(Logged("Validating: QR-VOUCHER-1"));
+            // The camera stops once a code is read; a second scan plays it again.
+            var camera = (WebCamTexture)Get<RawImage>("CameraTexture").texture;
+            Assert.False(camera.isPlaying);
+            Run("click ButtonBack", "wait 1", "click ButtonQr", "wait 4.5");
+            Assert.Same(camera, Get<RawImage>("CameraTexture").texture);
+            Assert.Equal(2, EngineLoop.Logs.FindAll(l => l.Contains("Validating: QR-VOUCHER-1")).Count);
         }
 
         [Fact]

@@ -16,7 +16,6 @@ namespace GamesPlayer
             var colorChanger = cameraObject.AddComponent<CameraColorChanger>();
             colorChanger.From = new Color(0.05f, 0.05f, 0.2f);
             colorChanger.To = new Color(0.45f, 0.75f, 1f);
-            // The script lerps by the timer itself (0..1), so a duration past 1 s ends on To.
             colorChanger.Duration = 1.5f;
             colorChanger.Delay = 0.5f;
             camera.backgroundColor = colorChanger.From;

@@ -27,6 +27,8 @@ namespace UnityEngine
             LoadFrame();
         }
 
+        public void Stop() { isPlaying = false; }
+
         /// <summary>The current frame, bottom row first. While playing, the file is read again each call.</summary>
         public Color32[] GetPixels32()
         {
