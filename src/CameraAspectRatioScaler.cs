@@ -19,7 +19,7 @@ public class CameraAspectRatioScaler : MonoBehaviour {
 		if(ReferenceResolution.y == 0 || ReferenceResolution.x == 0) return;
 
 		float refRatio 		= ReferenceResolution.x / ReferenceResolution.y;
-		float screenRatio 	= (float)Screen.width / (float)Screen.height;
+		float screenRatio 	= (float)Screen.width / Screen.height;
 
 		// Scale based on aspect ratio
 		transform.position = OriginPosition + transform.forward * (1 - refRatio / screenRatio) * ZoomFactor.z

@@ -319,7 +319,6 @@ public class Game03Word
     /// </summary>
     public void StartWord(List<Game03Letter> letters)
     {
-        Letters = new List<Game03Letter>();
         Letters = letters;
 
         NumberOfLettersToRemove = 0;

@@ -158,7 +158,7 @@ public class Game04LetterBlock : MonoBehaviour
                                 ? 0
                                 : UnityEngine.Random.Range(lineStartPosition.x, lineEndPosition.x);
 
-            float yPosition = Mathf.Lerp(lineStartPosition.y - 150, lineEndPosition.y, (float)i * 0.25f);
+            float yPosition = Mathf.Lerp(lineStartPosition.y - 150, lineEndPosition.y, i * 0.25f);
             randomPositions.Add(new Vector3(xPosition, yPosition, 0));
         }
 
@@ -174,7 +174,7 @@ public class Game04LetterBlock : MonoBehaviour
     {
         Drag.IsEnabled = true;
         transform.position = _initialPosition;
-        LineFinalAnchor.anchoredPosition = (Vector2)Line.GetPosition(0);
+        LineFinalAnchor.anchoredPosition = Line.GetPosition(0);
         Destroy(_duplicateOnStart.gameObject);
     }
 

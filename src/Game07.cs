@@ -111,12 +111,11 @@ public class Game07 : MonoBehaviour {
         for (int i = 0; i < _numberOfPieces; i++) {
 
             // Check if the piece is the same as the position
-            int temp = i;
             // While more than one index is left, this piece's own index is pulled out of the pool
             // so it cannot draw its own sprite. With four pieces, slot 0 draws from 1 to 3, then 0
             // goes back for later slots. At the last slot the only remaining index may be the
             // slot's own, so a piece can start in place.
-            bool same = sortedPieces.Count > 1 ? sortedPieces.Remove( temp ) : false;
+            bool same = sortedPieces.Count > 1 ? sortedPieces.Remove( i ) : false;
 
             // Get a random index
             int index = sortedPieces[Random.Range( 0, sortedPieces.Count )];
@@ -128,11 +127,11 @@ public class Game07 : MonoBehaviour {
             if (same) {
                 // Only re-added if it was actually removed, so it stays available to later slots
                 // and no index is ever duplicated.
-                sortedPieces.Add( temp );
+                sortedPieces.Add( i );
             }
 
             // Every CharactersPieces entry must hold at least as many sprites as there are Pieces.
-            Pieces[i].StartPiece( CharactersPieces[character].Sprites[index], index, temp );
+            Pieces[i].StartPiece( CharactersPieces[character].Sprites[index], index, i );
         }
 
         // CharactersReferences must use the same index order as CharactersPieces.

@@ -93,7 +93,6 @@ public class GameHeader : MonoBehaviour
 
     public void StartTypingByWord()
     {
-        TypingTextList = new string[0];
         TypingTextList = GameDescription.Split(' ');
         StartCoroutine(TypingByWordProcess());
     }
