@@ -251,9 +251,9 @@ public class Game03Letter : MonoBehaviour
 
     public void UpdatePressedColor(Color color)
     {
-        var _colors = Button.colors;
-        _colors.pressedColor = color;
-        Button.colors = _colors;
+        var colors = Button.colors;
+        colors.pressedColor = color;
+        Button.colors = colors;
     }
 
     /// <summary>

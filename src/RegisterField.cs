@@ -96,10 +96,10 @@ public class RegisterField : MonoBehaviour, ISelectHandler
         {
             if (text.Contains("@"))
             {
-                var email_gif = text.Split('@')[0];
+                var email_user = text.Split('@')[0];
                 var email_dom = text.Split('@')[1];
 
-                if (email_gif.Length == 0)
+                if (email_user.Length == 0)
                     return string.Empty;
                 if (!email_dom.Contains("."))
                     return string.Empty;

@@ -59,12 +59,12 @@ public class RegisterPortrait : MonoBehaviour
         });
 
         // Toggle - Male
-        MaleGender.onValueChanged.AddListener((bool gender) =>
+        MaleGender.onValueChanged.AddListener((bool male) =>
         {
-            if (CurrentGender == Enumerators.Gender.Male && gender == true)
+            if (CurrentGender == Enumerators.Gender.Male && male == true)
                 return;
 
-            CurrentGender = gender ? Enumerators.Gender.Male : Enumerators.Gender.Female;
+            CurrentGender = male ? Enumerators.Gender.Male : Enumerators.Gender.Female;
 
             LockButtons();
 
