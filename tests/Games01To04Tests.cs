@@ -7,7 +7,7 @@ using Xunit;
 
 namespace GamesTests
 {
-    public class Games1Tests : PlayerTest
+    public class Games01To04Tests : PlayerTest
     {
         const string ThreeStars = "Incrível! Você acertou tudo.", TwoStars = "Parabéns! Você foi muito bem.";
 

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace GamesTests
 {
-    public class Games2Tests : PlayerTest
+    public class Games05To08Tests : PlayerTest
     {
         const string ThreeStars = "Incrível! Você acertou tudo.";
 
